@@ -18,6 +18,9 @@ namespace GALREVAN.Dictionary.SystemParameters.Business
 
 			// Scoped, so each request scope gets its own service instance.
 			services.AddScoped<ISysParamService, SysParamService>();
+			// Singletons, since they hold the data.
+			services.AddSingleton<ISysParamCategoryRepository, SysParamCategoryRepository>();
+			services.AddSingleton<ISysParamRepository, SysParamRepository>();
 			return services;
 		}
 	}
