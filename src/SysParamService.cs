@@ -91,9 +91,14 @@ namespace GALREVAN.Dictionary.SystemParameters.Business
 		/// </summary>
 		public virtual async Task<IEnumerable<SysParamModel>> SaveAsync(Guid applicationId, IEnumerable<SysParam> sysParams, Guid actorId)
 		{
+			var batchKeys = new HashSet<String>();
 			foreach (var sysParam in sysParams)
 			{
 				await ValidateBeforeSave(applicationId, sysParam);
+				if (!batchKeys.Add(sysParam.Key))
+				{
+					throw new ArgumentException("KeyExists");
+				}
 			}
 			var result = await _sysParamRepository.SaveAsync(applicationId, sysParams, actorId);
 			// Fetches all categories in one query; at most 999 are returned, so keys for
