@@ -64,12 +64,9 @@ namespace GALREVAN.Dictionary.SystemParameters.Business
 			return result;
 		}
 
-		/// <summary>
-		/// The argument is passed to the repository's value lookup despite its name.
-		/// </summary>
-		public async Task<SysParam> FindByValueAsync(Guid applicationId, string paramKey)
+		public async Task<SysParam> FindByValueAsync(Guid applicationId, string paramValue)
 		{
-			var result = await _sysParamRepository.FindByValueAsync(applicationId, paramKey);
+			var result = await _sysParamRepository.FindByValueAsync(applicationId, paramValue);
 
 			return result;
 		}
