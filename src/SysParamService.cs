@@ -46,29 +46,22 @@ namespace GALREVAN.Dictionary.SystemParameters.Business
 
 		public async Task<Pagination<SysParamModel>> GetAllAsync(Guid applicationId, SysParamQueryModel queryModel)
 		{
-			var data = await _sysParamRepository.GetAllAsync(applicationId, queryModel);
-			return data;
+			return await _sysParamRepository.GetAllAsync(applicationId, queryModel);
 		}
 
 		public async Task<SysParam> FindAsync(Guid applicationId, Guid id)
 		{
-			var result = await _sysParamRepository.FindAsync(applicationId, id);
-
-			return result;
+			return await _sysParamRepository.FindAsync(applicationId, id);
 		}
 
 		public async Task<SysParam> FindByKeyAsync(Guid applicationId, string paramKey)
 		{
-			var result = await _sysParamRepository.FindByKeyAsync(applicationId, paramKey);
-
-			return result;
+			return await _sysParamRepository.FindByKeyAsync(applicationId, paramKey);
 		}
 
 		public async Task<SysParam> FindByValueAsync(Guid applicationId, string paramValue)
 		{
-			var result = await _sysParamRepository.FindByValueAsync(applicationId, paramValue);
-
-			return result;
+			return await _sysParamRepository.FindByValueAsync(applicationId, paramValue);
 		}
 
 		public virtual async Task<SysParamModel> SaveAsync(Guid applicationId, SysParam sysParam, Guid actorId)
@@ -117,23 +110,17 @@ namespace GALREVAN.Dictionary.SystemParameters.Business
 
 		public virtual async Task<SysParam> DeleteAsync(Guid applicationId, Guid id, Guid actorId)
 		{
-			var result = await _sysParamRepository.DeleteAsync(applicationId, id, actorId);
-
-			return result;
+			return await _sysParamRepository.DeleteAsync(applicationId, id, actorId);
 		}
 
 		public virtual async Task<IEnumerable<SysParam>> DeleteManyAsync(Guid applicationId, IEnumerable<Guid> deleteIds, Guid actorId)
 		{
-			var result = await _sysParamRepository.DeleteManyAsync(applicationId, deleteIds, actorId);
-
-			return result;
+			return await _sysParamRepository.DeleteManyAsync(applicationId, deleteIds, actorId);
 		}
 
 		public virtual async Task<bool> IsKeyAvailable(Guid applicationId, String key, Guid? sysParamId)
 		{
-			var result = await _sysParamRepository.IsKeyAvailable(applicationId, key, sysParamId);
-
-			return result;
+			return await _sysParamRepository.IsKeyAvailable(applicationId, key, sysParamId);
 		}
 
 		/// <summary>
