@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 namespace GALREVAN.Dictionary.SystemParameters.Business
 {
 	/// <summary>
-	/// Parameter storage; every call except none is scoped by application id, so the same key may
+	/// Parameter storage; every call is scoped by application id, so the same key may
 	/// exist in different applications.
 	/// </summary>
 	public interface ISysParamRepository
